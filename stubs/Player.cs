@@ -138,8 +138,11 @@ public class Player : Creature, IOwnAHUD
 	public int Karma => (abstractCreature.world.game.session as StoryGameSession)?.saveState.deathPersistentSaveData.karma ?? 0;
 	public int KarmaCap => (abstractCreature.world.game.session as StoryGameSession)?.saveState.deathPersistentSaveData.karmaCap ?? 0;
 
-	public SlugcatStats slugcatStats => HookGen.Get(this, nameof(slugcatStats), self =>
-		self.isSlugpup ? self.npcStats : self.abstractCreature.world.game.session.characterStats);
+	// A pup has its own stats; a player has its arena or co-op stats where the session has them.
+	public SlugcatStats slugcatStats => HookGen.Get(this, nameof(slugcatStats), self => self.isSlugpup ? self.npcStats
+		: (self.abstractCreature.world.game.session as ArenaGameSession)?.characterStats_Mplayer[self.playerState.playerNumber]
+		?? (self.abstractCreature.world.game.session as StoryGameSession)?.characterStatsJollyplayer?[self.playerState.playerNumber]
+		?? self.abstractCreature.world.game.session.characterStats);
 
 	public bool isRivulet => HookGen.Get(this, nameof(isRivulet), self => self.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Rivulet);
 

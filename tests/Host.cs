@@ -78,6 +78,12 @@ public class Game
 		ac.state = new PlayerState(ac, game.Players.Count, slugcat, false);
 		if (!npc)
 		{
+			// Co-op gives each story player the stats of its own class.
+			if (game.session is StoryGameSession story)
+			{
+				story.characterStatsJollyplayer ??= new SlugcatStats[4];
+				story.characterStatsJollyplayer[game.Players.Count] = new SlugcatStats(slugcat, false);
+			}
 			game.Players.Add(ac);
 		}
 		room.abstractRoom.AddEntity(ac);
