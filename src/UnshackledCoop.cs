@@ -551,7 +551,8 @@ public class UnshackledCoop : BaseUnityPlugin
 			bool NonRivuletMSLung = USCOptions.NonRivuletMSLung.Value;
 			if (NonRivuletMSLung ?
 				self.abstractCreature.world.game.StoryCharacter
-				== MoreSlugcatsEnums.SlugcatStatsName.Rivulet : false)
+				== MoreSlugcatsEnums.SlugcatStatsName.Rivulet
+				&& self.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Rivulet : false)
 			{
 				if (self.abstractCreature.world.name == "MS")
 				{
