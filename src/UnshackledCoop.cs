@@ -1403,11 +1403,6 @@ public class UnshackledCoop : BaseUnityPlugin
 
 	private bool AscendCheck(Player self)
 	{
-		// The final room always allows ascension, with or without guardians.
-		if (self.abstractCreature.Room.name == "HR_FINAL")
-		{
-			return true;
-		}
 		//no ascension while any player is Saint
 		foreach (AbstractCreature abstractPlayer in self.abstractCreature.world.game.Players)
 		{
@@ -1418,6 +1413,11 @@ public class UnshackledCoop : BaseUnityPlugin
 			{
 				return false;
 			}
+		}
+		// With no Saint player, the final room allows ascension with or without guardians.
+		if (self.abstractCreature.Room.name == "HR_FINAL")
+		{
+			return true;
 		}
 		//guardians must be in the room
 		foreach (UpdatableAndDeletable roomObject in self.abstractCreature.Room.realizedRoom.updateList)
@@ -1736,7 +1736,7 @@ public class UnshackledCoop : BaseUnityPlugin
 				if (self.useJollyColor)
 				{
 					Color color = PlayerGraphics.JollyColor(self.player.playerState.playerNumber, 2);
-					vector3 = new Vector3(color.r, color.g, color.b);
+					vector3 = RWCustom.Custom.RGB2HSL(color);
 				}
 				else
 				{
