@@ -1,6 +1,5 @@
 // Stand-in for BepInEx: the plugin attribute, the plugin base class and its log source.
 using System;
-using System.Collections.Generic;
 
 namespace BepInEx
 {
@@ -30,16 +29,7 @@ namespace BepInEx.Logging
 	public class ManualLogSource
 	{
 		public string SourceName { get; }
-		public readonly List<string> Messages = new List<string>();
 		public ManualLogSource(string sourceName) { SourceName = sourceName; }
-		public void LogError(object data) => Log("Error", data);
-		public void LogInfo(object data) => Log("Info", data);
-
-		void Log(string level, object data)
-		{
-			string line = "[" + level + ": " + SourceName + "] " + data;
-			Messages.Add(line);
-			Console.Out.WriteLine(line);
-		}
+		public void LogError(object data) => Console.Out.WriteLine("[Error: " + SourceName + "] " + data);
 	}
 }

@@ -276,7 +276,7 @@ public class Creature : PhysicalObject
 		grasps[grasp] = null;
 	}
 
-	public enum DamageType { Blunt, Stab }
+	public enum DamageType { Blunt }
 
 	public class Grasp
 	{

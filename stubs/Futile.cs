@@ -38,11 +38,7 @@ public class FNode
 	public bool isVisible = true;
 }
 
-public class FContainer : FNode
-{
-	public readonly List<FNode> children = new List<FNode>();
-	public void AddChild(FNode node) => children.Add(node);
-}
+public class FContainer : FNode { }
 
 public class FSprite : FNode
 {

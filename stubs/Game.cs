@@ -371,8 +371,7 @@ public class Room
 
 public class AImap
 {
-	public HashSet<IntVector2> narrowTiles = new HashSet<IntVector2>();
-	public AItile getAItile(Vector2 pos) => new AItile { narrowSpace = narrowTiles.Contains(new IntVector2((int)(pos.x / 20f), (int)(pos.y / 20f))) };
+	public AItile getAItile(Vector2 pos) => new AItile();
 }
 
 public class AItile
@@ -397,7 +396,6 @@ public class RoomCamera
 	public AbstractCreature followAbstractCreature;
 	public HUD.HUD hud;
 	public RoomPalette currentPalette = new RoomPalette { fogColor = Color.gray };
-	public FContainer spriteContainer = new FContainer();
 
 	public RoomCamera(RainWorldGame game, int cameraNumber)
 	{

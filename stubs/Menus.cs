@@ -187,11 +187,11 @@ namespace HUD
 		public int forceVisibleCounter;
 		public IntVector2 displayKarma;
 		public FSprite karmaSprite = new FSprite("Futile_White", true);
-		public int scavengerFlashes, scavengerFlashesCleared;
+		public int scavengerFlashes;
 
 		public KarmaMeter(HUD hud) : base(hud) { }
 
-		public void ClearScavengerFlash() => scavengerFlashesCleared++;
+		public void ClearScavengerFlash() => scavengerFlashes = 0;
 		public void DropScavengerFlash() => scavengerFlashes++;
 
 		public static string KarmaSymbolSprite(bool small, IntVector2 k) => (small ? "smallKarma" : "karma") + k.x + "-" + k.y;

@@ -175,8 +175,7 @@ namespace MoreSlugcats
 
 	public class GourmandMeter : HUD.HudPart
 	{
-		public FContainer fContainer;
-		public GourmandMeter(HUD.HUD hud, FContainer fContainer) : base(hud) { this.fContainer = fContainer; }
+		public GourmandMeter(HUD.HUD hud, FContainer fContainer) : base(hud) { }
 	}
 
 	public static class GourmandCombos

@@ -281,7 +281,6 @@ public class Player : Creature, IOwnAHUD
 	{
 		public Player player;
 		public Mode mode = Mode.Retracted;
-		public Vector2 shootDir;
 		public Rope rope = new Rope();
 
 		public Tongue(Player player, int tongueNum) { this.player = player; }
@@ -290,11 +289,7 @@ public class Player : Creature, IOwnAHUD
 		public bool Free => mode == Mode.ShootingOut;
 		public void Release() => mode = Mode.Retracted;
 
-		public void Shoot(Vector2 dir)
-		{
-			mode = Mode.ShootingOut;
-			shootDir = dir;
-		}
+		public void Shoot(Vector2 dir) => mode = Mode.ShootingOut;
 
 		public class Mode : ExtEnum<Mode>
 		{
@@ -322,13 +317,7 @@ public class GraphicsModule
 	public virtual void InitiateSprites(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam) { }
 	public virtual void ApplyPalette(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, RoomPalette palette) { }
 
-	public virtual void AddToContainer(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContainer)
-	{
-		foreach (FSprite sprite in sLeaser.sprites)
-		{
-			(newContainer ?? rCam.spriteContainer).AddChild(sprite);
-		}
-	}
+	public virtual void AddToContainer(RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, FContainer newContainer) { }
 }
 
 public class PlayerGraphics : GraphicsModule
