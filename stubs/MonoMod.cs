@@ -83,8 +83,6 @@ namespace MonoMod.Cil
 	{
 		public int Id;
 		public Type Type;
-
-		public override string ToString() => $"<delegate #{Id} {Type}>";
 	}
 
 	internal static class DelegateTable
@@ -93,18 +91,11 @@ namespace MonoMod.Cil
 
 		public static int Add(Delegate d)
 		{
-			lock (table)
-			{
-				table.Add(d);
-				return table.Count - 1;
-			}
+			table.Add(d);
+			return table.Count - 1;
 		}
 
-		public static Delegate Get(int id)
-		{
-			lock (table)
-				return table[id];
-		}
+		public static Delegate Get(int id) => table[id];
 	}
 
 	public static class ILPatternMatchingExt
@@ -177,8 +168,6 @@ namespace MonoMod.Utils
 		static readonly MethodInfo getDelegate = typeof(DelegateTable).GetMethod(nameof(DelegateTable.Get));
 
 		readonly MethodBase method;
-		readonly Type[] typeArgs;
-		readonly Type[] methodArgs;
 
 		static DynamicMethodDefinition()
 		{
@@ -192,15 +181,9 @@ namespace MonoMod.Utils
 		public DynamicMethodDefinition(MethodBase method)
 		{
 			this.method = method;
-			typeArgs = method.DeclaringType.IsGenericType ? method.DeclaringType.GetGenericArguments() : null;
-			methodArgs = method.IsGenericMethod ? method.GetGenericArguments() : null;
 			string path = method.DeclaringType.Assembly.Location;
-			byte[] bytes;
-			lock (files)
-			{
-				if (!files.TryGetValue(path, out bytes))
-					files[path] = bytes = File.ReadAllBytes(path);
-			}
+			if (!files.TryGetValue(path, out byte[] bytes))
+				files[path] = bytes = File.ReadAllBytes(path);
 			// A fresh module each time, so every definition starts from the unedited body.
 			var module = ModuleDefinition.ReadModule(new MemoryStream(bytes));
 			Definition = (MethodDefinition)module.LookupToken(method.MetadataToken);
@@ -261,7 +244,7 @@ namespace MonoMod.Utils
 				case byte n: il.Emit(code, n); break;
 				case TypeReference t: il.Emit(code, ResolveType(t)); break;
 				case MemberReference m when m.MetadataToken.RID != 0:
-					switch (method.Module.ResolveMember(m.MetadataToken.ToInt32(), typeArgs, methodArgs))
+					switch (method.Module.ResolveMember(m.MetadataToken.ToInt32()))
 					{
 						case ConstructorInfo c: il.Emit(code, c); break;
 						case MethodInfo mi: il.Emit(code, mi); break;
@@ -296,23 +279,17 @@ namespace MonoMod.Utils
 			il.Emit(SRE.OpCodes.Callvirt, invoke);
 		}
 
+		// Locals' types may have no token of their own: array and by-ref types are built from their element,
+		// the core library's by name.
 		Type ResolveType(TypeReference t)
 		{
 			switch (t)
 			{
-				case GenericParameter g: return (g.Type == GenericParameterType.Type ? typeArgs : methodArgs)[g.Position];
 				case ByReferenceType r: return ResolveType(r.ElementType).MakeByRefType();
-				case PointerType p: return ResolveType(p.ElementType).MakePointerType();
-				case ArrayType a: return a.IsVector ? ResolveType(a.ElementType).MakeArrayType() : ResolveType(a.ElementType).MakeArrayType(a.Rank);
-				case GenericInstanceType g: return ResolveType(g.ElementType).MakeGenericType(g.GenericArguments.Select(ResolveType).ToArray());
-				case TypeSpecification s: return ResolveType(s.ElementType);
+				case ArrayType a: return ResolveType(a.ElementType).MakeArrayType();
+				default: return t.MetadataToken.RID != 0 ? method.Module.ResolveType(t.MetadataToken.ToInt32())
+					: Type.GetType(t.FullName) ?? throw new TypeLoadException("DynamicMethodDefinition: cannot find type " + t.FullName);
 			}
-			if (t.MetadataToken.RID != 0)
-				return method.Module.ResolveType(t.MetadataToken.ToInt32(), typeArgs, methodArgs);
-			string name = t.FullName.Replace('/', '+');
-			return method.Module.Assembly.GetType(name) ?? Type.GetType(name)
-				?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(x => x != null)
-				?? throw new TypeLoadException("DynamicMethodDefinition: cannot find type " + t.FullName);
 		}
 	}
 }
@@ -328,12 +305,9 @@ namespace MonoMod.RuntimeDetour
 
 		public Hook(MethodBase from, MethodInfo to)
 		{
-			lock (Recorded)
-			{
-				if (!Recorded.TryGetValue(from, out var list))
-					Recorded[from] = list = new List<MethodInfo>();
-				list.Add(to);
-			}
+			if (!Recorded.TryGetValue(from, out var list))
+				Recorded[from] = list = new List<MethodInfo>();
+			list.Add(to);
 		}
 	}
 }
