@@ -2752,7 +2752,16 @@ public class UnshackledCoop : BaseUnityPlugin
 
 	private void ClearMemory()
 	{
-		//nothing to clear
+		extraTriggered = false;
+		extraTriggered2 = false;
+		enteredMS = 0;
+		exitedMS = 0;
+		enteredRM = 0;
+		exitedRM = 0;
+		enteredST = 0;
+		exitedST = 0;
+		nonSaintAscendTut = false;
+		reInitGraphics = true;
 	}
 
 	//il

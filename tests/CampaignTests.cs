@@ -166,6 +166,18 @@ public class CampaignTests
 		Assert.Equal(1f, new SlugcatStats(White, false).lungsFac);
 	}
 
+	[Fact]
+	public void ANewSessionForgetsTheLastOnesRegions()
+	{
+		Host.Start().NonRivuletMSLung.Value = true;
+		Game g = Game.Story(N.Rivulet, "MS");
+		Tick(new[] { g.AddPlayer(N.Rivulet), g.AddPlayer(White) }, 3);
+		g.game.ShutDownProcess();
+		g = Game.Story(White);
+		Player[] ps = { g.AddPlayer(White), g.AddPlayer(SlugcatStats.Name.Red) };
+		Assert.Equal(new[] { 1f, 1f, 1f }, ps.Select(p => p.slugcatStats.lungsFac).Prepend(g.game.session.characterStats.lungsFac));
+	}
+
 	private static float[] Agility(Player p)
 		=> new[] { p.slugcatStats.runspeedFac, p.slugcatStats.poleClimbSpeedFac, p.slugcatStats.corridorClimbSpeedFac };
 
