@@ -274,7 +274,8 @@ public class UnshackledCoop : BaseUnityPlugin
 			extraTriggered2 = false;
 			foreach (AbstractCreature abstractPlayer in self.room.game.Players)
 			{
-				if ((abstractPlayer.realizedCreature as Player) != self.player)
+				if (abstractPlayer.realizedCreature != null
+					&& (abstractPlayer.realizedCreature as Player) != self.player)
 				{
 					// Each extra player is placed two tiles further along, starting at tile 21, so
 					// they don't stack.
@@ -915,8 +916,7 @@ public class UnshackledCoop : BaseUnityPlugin
 			Player player = abstractPlayer.realizedCreature as Player;
 			if (player != self)
 			{
-				// Another player's realized creature is used without a null check.
-				if (player.CanEatMeat(crit))
+				if (player != null && player.CanEatMeat(crit))
 				{
 					return true;
 				}
@@ -1406,9 +1406,7 @@ public class UnshackledCoop : BaseUnityPlugin
 		//no ascension while any player is Saint
 		foreach (AbstractCreature abstractPlayer in self.abstractCreature.world.game.Players)
 		{
-			// This casts each player's realized creature without a null check, so a player without
-			// a realized body breaks this loop.
-			if ((abstractPlayer.realizedCreature as Player).SlugCatClass
+			if ((abstractPlayer.realizedCreature as Player)?.SlugCatClass
 				== MoreSlugcatsEnums.SlugcatStatsName.Saint)
 			{
 				return false;
@@ -1473,7 +1471,7 @@ public class UnshackledCoop : BaseUnityPlugin
 					// including on a room respawn, a new bomb is made.
 					AbstractPhysicalObject singularityBomb = new AbstractPhysicalObject(
 						abstractCreature.Room.world, MoreSlugcatsEnums.AbstractObjectType.SingularityBomb,
-						null, self.room.GetWorldCoordinate(self.mainBodyChunk.pos),
+						null, abstractCreature.pos,
 						abstractCreature.Room.world.game.GetNewID());
 					abstractCreature.Room.AddEntity(singularityBomb);
 					singularityBomb.RealizeInRoom();
@@ -2388,9 +2386,9 @@ public class UnshackledCoop : BaseUnityPlugin
 			foreach (AbstractCreature abstractCreature in self.room.game.AlivePlayers)
 			{
 				Player player = abstractCreature.realizedCreature as Player;
-				if (player.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Artificer
+				if (player != null && (player.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Artificer
 					|| (NonArtiScavKarma && self.room.game.StoryCharacter
-					== MoreSlugcatsEnums.SlugcatStatsName.Artificer))
+					== MoreSlugcatsEnums.SlugcatStatsName.Artificer)))
 				{
 					if (player.grasps.Length != 0)
 					{

@@ -116,7 +116,6 @@ public class Player : Creature, IOwnAHUD
 		{
 			tongue = new Tongue(this, 0);
 		}
-		room = abstractCreature.Room.realizedRoom;
 		godTimer = maxGodTime;
 		On.Player.ctorHooks.Run((self, a, w) => self.orig_ctor(a, w))(this, abstractCreature, world);
 	}

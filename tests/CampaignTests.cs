@@ -83,6 +83,7 @@ public class CampaignTests
 		Host.Start().NonGourmandEat.Value = true;
 		Game g = Game.Story(N.Gourmand);
 		Player p1 = g.AddPlayer(White);
+		g.AddPlayer(White, realized: false);
 		g.AddPlayer(new SlugcatStats.Name(partner));
 		Creature meat = g.AddCreature(CreatureTemplate.Type.Scavenger, true);
 		Assert.Equal(quarter, p1.CanEatMeat(meat));
@@ -99,6 +100,7 @@ public class CampaignTests
 	{
 		Game g = Game.Story(N.Artificer, region);
 		Player arti = g.AddPlayer(N.Artificer);
+		g.AddPlayer(White, realized: false);
 		Player white = g.AddPlayer(White);
 		g.Save.karma = 4;
 		g.Save.karmaCap = 5;
@@ -213,6 +215,7 @@ public class CampaignTests
 		Game g = Game.Story(N.Rivulet, "MS", "MS_HEART");
 		AbstractRoom bitter = new AbstractRoom("MS_bitterstart", g.world);
 		Player[] ps = { g.AddPlayer(N.Rivulet), g.AddPlayer(White), g.AddPlayer(SlugcatStats.Name.Yellow) };
+		g.AddPlayer(White, realized: false);
 		MS.MS_HEARTWARP warp = new MS.MS_HEARTWARP(g.room) { player = ps[0] };
 		g.room.AddObject(warp);
 		ps[0].mainBodyChunk.pos.y = ps[1].mainBodyChunk.pos.y = 3800f;

@@ -71,7 +71,8 @@ public class Game
 		return room;
 	}
 
-	public Player AddPlayer(SlugcatStats.Name slugcat, bool npc = false)
+	// An unrealized player stands for one whose body the game has removed, as a dead one's.
+	public Player AddPlayer(SlugcatStats.Name slugcat, bool npc = false, bool realized = true)
 	{
 		AbstractCreature ac = new AbstractCreature(world, StaticWorld.GetCreatureTemplate(npc
 			? MoreSlugcatsEnums.CreatureTemplateType.SlugNPC : CreatureTemplate.Type.Slugcat), null, default, game.GetNewID());
@@ -87,7 +88,10 @@ public class Game
 			game.Players.Add(ac);
 		}
 		room.abstractRoom.AddEntity(ac);
-		ac.RealizeInRoom();
+		if (realized)
+		{
+			ac.RealizeInRoom();
+		}
 		return (Player)ac.realizedCreature;
 	}
 

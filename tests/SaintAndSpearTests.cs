@@ -184,6 +184,7 @@ public class SaintAndSpearTests
 		Host.Start();
 		Game g = Game.Story(Saint, "HR", room);
 		Player p = g.AddPlayer(White);
+		g.AddPlayer(White, realized: false);
 		if (saintPartner)
 		{
 			g.AddPlayer(Saint);
