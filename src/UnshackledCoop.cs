@@ -67,15 +67,15 @@ public class UnshackledCoop : BaseUnityPlugin
 		// Player-controlled pups use the session's character stats instead of pup stats: arena
 		// per-player stats, story Jolly per-player stats when they exist, and otherwise the
 		// session default.
-		if (self.isSlugpup & !self.isNPC)
+		if (self.isSlugpup && !self.isNPC)
 		{
-			if (ModManager.MSC & !self.abstractCreature.world.game.IsStorySession)
+			if (ModManager.MSC && !self.abstractCreature.world.game.IsStorySession)
 			{
 				return (self.abstractCreature.world.game.session as
 					ArenaGameSession).characterStats_Mplayer[self.playerState.playerNumber];
 			}
-			if (ModManager.CoopAvailable ?
-				self.abstractCreature.world.game.IsStorySession : false)
+			if (ModManager.CoopAvailable
+				&& self.abstractCreature.world.game.IsStorySession)
 			{
 				StoryGameSession session = self.abstractCreature.world.game.session as StoryGameSession;
 				if (session.characterStatsJollyplayer != null)
@@ -94,19 +94,19 @@ public class UnshackledCoop : BaseUnityPlugin
 	public static bool SuperNight;
 	public static bool Player_IsRivulet_get(orig_isRivulet orig, Player self)
 	{
-		if (ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false)
+		if (ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode)
 		{
-			return orig.Invoke(self);
+			return orig(self);
 		}
-		if (SuperNight & self.SlugCatClass == SlugcatStats.Name.Night)
+		if (SuperNight && self.SlugCatClass == SlugcatStats.Name.Night)
 		{
 			return true;
 		}
 		// Non-Rivulet players in RM count as Rivulet, except in Expedition.
 		return (RMHighAgility && self.abstractCreature.world.game.IsStorySession
 			&& self.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Rivulet
-			&& self.abstractCreature.world.name == "RM") || orig.Invoke(self);
+			&& self.abstractCreature.world.name == "RM") || orig(self);
 	}
 
 	//hook
@@ -135,8 +135,8 @@ public class UnshackledCoop : BaseUnityPlugin
 		orig(self);
 		SlugcatStats.Name array = JollyCoop.JollyCustom.SlugClassMenu(
 			self.index, self.dialog.currentSlugcatPageName);
-		if (array == MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel ?
-			!USCOptions.InvName.Value.Equals("Paincat") : false)
+		if (array == MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel
+			&& !USCOptions.InvName.Value.Equals("Paincat"))
 		{
 			self.classButton.menuLabel.text = self.menu.Translate(
 				SlugcatStats.getSlugcatName(array));
@@ -546,14 +546,13 @@ public class UnshackledCoop : BaseUnityPlugin
 	{
 		orig(self, eu);
 		//if not expedition
-		if (!(ModManager.Expedition ?
-            RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
-			bool NonRivuletMSLung = USCOptions.NonRivuletMSLung.Value;
-			if (NonRivuletMSLung ?
-				self.abstractCreature.world.game.StoryCharacter
+			if (USCOptions.NonRivuletMSLung.Value
+				&& self.abstractCreature.world.game.StoryCharacter
 				== MoreSlugcatsEnums.SlugcatStatsName.Rivulet
-				&& self.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Rivulet : false)
+				&& self.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Rivulet)
 			{
 				if (self.abstractCreature.world.name == "MS")
 				{
@@ -573,7 +572,7 @@ public class UnshackledCoop : BaseUnityPlugin
 						{
 							self.slugcatStats.lungsFac = 0.23f;
 						}
-						enteredMS = enteredMS + 1;
+						enteredMS++;
 						exitedMS = 0;
 					}
 				}
@@ -592,11 +591,11 @@ public class UnshackledCoop : BaseUnityPlugin
 					enteredMS = 0;
 				}
 			}
-			if (USCOptions.RMHighAgility.Value ?
-				self.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Rivulet : false)
+			if (USCOptions.RMHighAgility.Value
+				&& self.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Rivulet)
 			{
 				if (!USCOptions.SuperNight.Value || (USCOptions.SuperNight.Value
-					& self.SlugCatClass != SlugcatStats.Name.Night))
+					&& self.SlugCatClass != SlugcatStats.Name.Night))
                 {
 					// Speed boost while in RM. It is applied for 40 updates after entering, and
 					// the class defaults are restored for 40 updates after leaving. Malnourished
@@ -614,7 +613,7 @@ public class UnshackledCoop : BaseUnityPlugin
 								self.slugcatStats.poleClimbSpeedFac = 1.1f;
 								self.slugcatStats.corridorClimbSpeedFac = 1.2f;
 							}
-							enteredRM = enteredRM + 1;
+							enteredRM++;
 							exitedRM = 0;
 						}
 					}
@@ -654,16 +653,16 @@ public class UnshackledCoop : BaseUnityPlugin
 								self.slugcatStats.corridorClimbSpeedFac = 0.81f;
 							}
 						}
-						exitedRM = exitedRM + 1;
+						exitedRM++;
 						enteredRM = 0;
 					}
 				}
 			}
-			if (USCOptions.AllTongueSaintEx.Value ?
-				self.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Saint : false)
+			if (USCOptions.AllTongueSaintEx.Value
+				&& self.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Saint)
 			{
 				if (!USCOptions.SuperNight.Value || (USCOptions.SuperNight.Value
-					& self.SlugCatClass != SlugcatStats.Name.Night))
+					&& self.SlugCatClass != SlugcatStats.Name.Night))
                 {
 					if (self.abstractCreature.world.name == "UG"
 						|| self.abstractCreature.world.name == "CL" ||
@@ -676,13 +675,13 @@ public class UnshackledCoop : BaseUnityPlugin
 								self.tongue = new Player.Tongue(self, 0);
 								reInitGraphics = false;
 							}
-							enteredST = enteredST + 1;
+							enteredST++;
 							exitedST = 0;
 						}
 						// Rebuilds the graphics once, while the player is in a shortcut in a gate
 						// room, so the tongue rope sprites get created after the tongue was added
 						// mid-session.
-						if (self.abstractCreature.Room.gate && self.inShortcut & !reInitGraphics)
+						if (self.abstractCreature.Room.gate && self.inShortcut && !reInitGraphics)
 						{
 							self.graphicsModule = new PlayerGraphics(self);
 							reInitGraphics = true;
@@ -690,7 +689,7 @@ public class UnshackledCoop : BaseUnityPlugin
 					}
 					else if (exitedST < 40)
 					{
-						exitedST = exitedST + 1;
+						exitedST++;
 						enteredST = 0;
 						reInitGraphics = false;
 					}
@@ -705,7 +704,7 @@ public class UnshackledCoop : BaseUnityPlugin
 				&& self.room.game.cameras[0].hud != null
 				&& self.room.game.cameras[0].hud.karmaMeter != null)
 			{
-				if (USCOptions.NonArtiScavKarma.Value |
+				if (USCOptions.NonArtiScavKarma.Value ||
 					self.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Artificer)
 				{
 					Scavenger scav = null;
@@ -802,8 +801,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	private bool PlayerOnSaintTongueCheck(On.Player.orig_SaintTongueCheck orig, Player self)
 	{
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			if (USCOptions.SuperNight.Value && self.SlugCatClass == SlugcatStats.Name.Night
 				&& NonSaintTongueCheck(self))
@@ -863,8 +862,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	private bool PlayerOnCanEatMeat(On.Player.orig_CanEatMeat orig, Player self, Creature crit)
 	{
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			if (USCOptions.SuperNight.Value && self.SlugCatClass == SlugcatStats.Name.Night
 				&& !(crit is IPlayerEdible) && crit.dead && !(crit is Player)
@@ -890,8 +889,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	{
 		orig(self, graspIndex);
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			if (USCOptions.NonGourmandEat.Value && self.playerState.playerNumber == 0
 				&& self.room.world.game.StoryCharacter == MoreSlugcatsEnums.SlugcatStatsName.Gourmand
@@ -938,8 +937,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	private bool PlayerOnSlugSlamConditions(On.Player.orig_SlugSlamConditions orig, Player self, PhysicalObject otherObject)
 	{
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			if (USCOptions.SuperNight.Value && self.SlugCatClass == SlugcatStats.Name.Night)
 			{
@@ -1024,8 +1023,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	private void PlayerOnClassMechanicsSaint(On.Player.orig_ClassMechanicsSaint orig, Player self)
 	{
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			if (USCOptions.SuperNight.Value && self.SlugCatClass == SlugcatStats.Name.Night)
 			{
@@ -1460,8 +1459,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	{
 		orig(self, abstractCreature, world);
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			if (USCOptions.SuperNight.Value && self.SlugCatClass == SlugcatStats.Name.Night)
 			{
@@ -1496,8 +1495,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	{
 		orig(self, spear);
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			if (USCOptions.SuperNight.Value && self.SlugCatClass == SlugcatStats.Name.Night)
 			{
@@ -1510,8 +1509,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	private Player.ObjectGrabability PlayerOnGrabability(On.Player.orig_Grabability orig, Player self, PhysicalObject obj)
 	{
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			if (USCOptions.SuperNight.Value && self.SlugCatClass == SlugcatStats.Name.Night
 				&& obj is Weapon)
@@ -1526,8 +1525,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	private AbstractPhysicalObject.AbstractObjectType PlayerOnCraftingResults(On.Player.orig_CraftingResults orig, Player self)
 	{
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			if (USCOptions.SuperNight.Value && self.SlugCatClass == SlugcatStats.Name.Night)
 			{
@@ -1541,8 +1540,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	private bool PlayerOnGraspsCanBeCrafted(On.Player.orig_GraspsCanBeCrafted orig, Player self)
 	{
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			if (USCOptions.SuperNight.Value && self.SlugCatClass == SlugcatStats.Name.Night
 				&& self.CraftingResults() != null && self.input[0].y == 1)
@@ -1557,8 +1556,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	private void PlayerOnCollide(On.Player.orig_Collide orig, Player self, PhysicalObject otherObject, int myChunk, int otherChunk)
 	{
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			//rolling into creatures hits them
 			if (USCOptions.SuperNight.Value && self.SlugCatClass == SlugcatStats.Name.Night
@@ -1608,14 +1607,14 @@ public class UnshackledCoop : BaseUnityPlugin
 	public delegate bool orig_PainJumps(Player self);
 	public static bool Player_PainJumps_get(orig_PainJumps orig, Player self)
 	{
-		if (InvCC ?
-			self.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel
+		if (InvCC
+			&& self.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel
 			&& self.abstractCreature.world.game.StoryCharacter
-			!= MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel : false)
+			!= MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel)
 		{
 			return false;
 		}
-		return orig.Invoke(self);
+		return orig(self);
 	}
 
 	//il
@@ -1660,9 +1659,9 @@ public class UnshackledCoop : BaseUnityPlugin
 	{
 		orig(self, sLeaser, rCam, palette);
 		if (self.player.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Slugpup
-			& !self.player.isNPC 
-			& self.useJollyColor
-			& !self.player.abstractCreature.world.game.IsArenaSession)
+			&& !self.player.isNPC 
+			&& self.useJollyColor
+			&& !self.player.abstractCreature.world.game.IsArenaSession)
 		{
 			Color color;
 			if (RWCustom.Custom.rainWorld.options.jollyColorMode == Options.JollyColorMode.CUSTOM)
@@ -1697,7 +1696,7 @@ public class UnshackledCoop : BaseUnityPlugin
 			sLeaser.sprites[10].color = color;
 		}
 		if (self.player.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Slugpup
-			& !self.player.isNPC & self.player.abstractCreature.world.game.IsArenaSession)
+			&& !self.player.isNPC && self.player.abstractCreature.world.game.IsArenaSession)
 		{
 			Color color = PlayerGraphics.SlugcatColor(SlugcatStats.Name.ArenaColor(
 				self.player.playerState.playerNumber));
@@ -1721,7 +1720,7 @@ public class UnshackledCoop : BaseUnityPlugin
 			sLeaser.sprites[11].color = Color.Lerp(color, Color.white, 0.3f);
 			sLeaser.sprites[10].color = color;
 		}
-		if (self.ropeSegments != null & self.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Saint)
+		if (self.ropeSegments != null && self.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Saint)
 		{
 			float num3 = 0.95f;
 			float num4 = 1f;
@@ -1770,7 +1769,7 @@ public class UnshackledCoop : BaseUnityPlugin
 			for (int j = 0; j < (sLeaser.sprites[sLeaser.sprites.Length - 2]
 				as TriangleMesh).verticeColors.Length; j++)
 			{
-				var floatNum = Mathf.Clamp(Mathf.Sin((float)j / (float)((sLeaser.sprites[sLeaser.sprites.Length - 2]
+				var floatNum = Mathf.Clamp(Mathf.Sin((float)j / ((sLeaser.sprites[sLeaser.sprites.Length - 2]
 					as TriangleMesh).verticeColors.Length - 1) * Mathf.PI), 0f, 1f);
 				(sLeaser.sprites[sLeaser.sprites.Length - 2] as TriangleMesh).verticeColors[j] = Color.Lerp(
 					palette.fogColor, RWCustom.Custom.HSL2RGB(Mathf.Lerp(num3, num4,
@@ -1788,8 +1787,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	{
 		orig(self, sLeaser, rCam, timeStacker, camPos);
 		if (self.player.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Slugpup
-			& !self.player.isNPC & self.useJollyColor
-			& !self.player.abstractCreature.world.game.IsArenaSession)
+			&& !self.player.isNPC && self.useJollyColor
+			&& !self.player.abstractCreature.world.game.IsArenaSession)
 		{
 			Color color;
 			if (RWCustom.Custom.rainWorld.options.jollyColorMode == Options.JollyColorMode.CUSTOM)
@@ -1810,7 +1809,7 @@ public class UnshackledCoop : BaseUnityPlugin
 			sLeaser.sprites[9].color = color;
 		}
 		if (self.player.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Slugpup
-			& !self.player.isNPC & self.player.abstractCreature.world.game.IsArenaSession)
+			&& !self.player.isNPC && self.player.abstractCreature.world.game.IsArenaSession)
 		{
 			Color color;
 			// Arena pups use a dark face except player 4, whose body colour is dark.
@@ -1936,11 +1935,11 @@ public class UnshackledCoop : BaseUnityPlugin
 						}
 						// Each pip covers an equal share of maxGodTime. The pip whose range
 						// contains godTimer is scaled by how far godTimer has filled that share.
-						float num8 = self.player.maxGodTime / (float)self.numGodPips;
+						float num8 = self.player.maxGodTime / self.numGodPips;
 						for (int i = 0; i < self.numGodPips; i++)
 						{
-							float num9 = num8 * (float)i;
-							float num10 = num8 * (float)(i + 1);
+							float num9 = num8 * i;
+							float num10 = num8 * (i + 1);
 							if (self.player.godTimer <= num9)
 							{
 								sLeaser.sprites[sLeaser.sprites.Length - num3 + i + 2].scale = 0f;
@@ -1979,10 +1978,8 @@ public class UnshackledCoop : BaseUnityPlugin
 				self.rubberAlphaEmblem += (num5 - self.rubberAlphaEmblem) * 0.05f;
 				self.rubberAlphaPips += (num6 - self.rubberAlphaPips) * 0.05f;
 				sLeaser.sprites[sLeaser.sprites.Length - num3 + 1].alpha = self.rubberAlphaEmblem;
-				FSprite fsprite2 = sLeaser.sprites[10];
-				fsprite2.alpha *= 1f - self.rubberAlphaPips;
-				FSprite fsprite3 = sLeaser.sprites[11];
-				fsprite3.alpha *= 1f - self.rubberAlphaPips;
+				sLeaser.sprites[10].alpha *= 1f - self.rubberAlphaPips;
+				sLeaser.sprites[11].alpha *= 1f - self.rubberAlphaPips;
 				for (int j = sLeaser.sprites.Length - num3 + 2; j < sLeaser.sprites.Length - num3 + 2 + self.numGodPips; j++)
 				{
 					sLeaser.sprites[j].alpha = self.rubberAlphaPips;
@@ -2007,7 +2004,7 @@ public class UnshackledCoop : BaseUnityPlugin
 				// inside the mesh.
 				for (int i = 1; i <= self.ropeSegments.Length + 1; i++)
 				{
-					float num9 = (float)i / (float)(self.ropeSegments.Length - 1);
+					float num9 = (float)i / (self.ropeSegments.Length - 1);
 					Vector2 vector2;
 					if (i >= self.ropeSegments.Length - 2)
 					{
@@ -2080,10 +2077,10 @@ public class UnshackledCoop : BaseUnityPlugin
 		// sprite start index follows that class's own sprite count, which the sprite sizing in
 		// InitiateSprites must match.
 		if ((self.player.abstractCreature.world.game.IsStorySession
-			& self.player.abstractCreature.world.game.StoryCharacter
+			&& self.player.abstractCreature.world.game.StoryCharacter
 			== MoreSlugcatsEnums.SlugcatStatsName.Spear
-			& self.player.playerState.playerNumber == 0)
-			& self.player.slugcatStats.name != MoreSlugcatsEnums.SlugcatStatsName.Spear)
+			&& self.player.playerState.playerNumber == 0)
+			&& self.player.slugcatStats.name != MoreSlugcatsEnums.SlugcatStatsName.Spear)
 		{
 			if (self.player.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Artificer)
 			{
@@ -2142,10 +2139,10 @@ public class UnshackledCoop : BaseUnityPlugin
 			// same layout or their indices run off the array.
 			int num = 0;
 			if (selfIL.player.abstractCreature.world.game.IsStorySession
-				& selfIL.player.abstractCreature.world.game.StoryCharacter
+				&& selfIL.player.abstractCreature.world.game.StoryCharacter
 				== MoreSlugcatsEnums.SlugcatStatsName.Spear
-				& selfIL.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Spear
-				& selfIL.player.playerState.playerNumber == 0)
+				&& selfIL.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Spear
+				&& selfIL.player.playerState.playerNumber == 0)
 			{
 				num = selfIL.bodyPearl.numberOfSprites;
 			}
@@ -2178,7 +2175,7 @@ public class UnshackledCoop : BaseUnityPlugin
 				return;
 			}
 			if (selfIL.player.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Artificer
-				& !selfIL.player.DreamState)
+				&& !selfIL.player.DreamState)
 			{
 				sLeaserIL.sprites = new FSprite[14 + num];
 				return;
@@ -2205,32 +2202,32 @@ public class UnshackledCoop : BaseUnityPlugin
 			// end.
 			int num = 0;
 			if (selfIL.player.abstractCreature.world.game.IsStorySession
-				& selfIL.player.abstractCreature.world.game.StoryCharacter
+				&& selfIL.player.abstractCreature.world.game.StoryCharacter
 				== MoreSlugcatsEnums.SlugcatStatsName.Spear
-				& selfIL.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Spear
-				& selfIL.player.playerState.playerNumber == 0)
+				&& selfIL.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Spear
+				&& selfIL.player.playerState.playerNumber == 0)
 			{
 				num = selfIL.bodyPearl.numberOfSprites;
 			}
 			if (selfIL.player.abstractCreature.world.name == "HR"
-				& selfIL.player.playerState.playerNumber == 0 && AscendCheck(selfIL.player))
+				&& selfIL.player.playerState.playerNumber == 0 && AscendCheck(selfIL.player))
 			{
 				num = selfIL.numGodPips + 3;
 			}
-			if (selfIL.ropeSegments != null & selfIL.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Saint)
+			if (selfIL.ropeSegments != null && selfIL.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Saint)
 			{
 				num++;
 			}
 			if (selfIL.player.abstractCreature.world.game.IsStorySession
-				& selfIL.player.abstractCreature.world.game.StoryCharacter
+				&& selfIL.player.abstractCreature.world.game.StoryCharacter
 				== MoreSlugcatsEnums.SlugcatStatsName.Spear
-				& selfIL.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Spear
-				& selfIL.player.playerState.playerNumber == 0)
+				&& selfIL.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Spear
+				&& selfIL.player.playerState.playerNumber == 0)
 			{
 				selfIL.bodyPearl.InitiateSprites(sLeaserIL, rCamIL);
 			}
 			if (selfIL.player.abstractCreature.world.name == "HR"
-				& selfIL.player.playerState.playerNumber == 0 && AscendCheck(selfIL.player))
+				&& selfIL.player.playerState.playerNumber == 0 && AscendCheck(selfIL.player))
 			{
 				// Layout counted back from the end: Length - num is the glow, the next slot is the
 				// eye, the next numGodPips slots are pips, and Length - (num + 1) is the
@@ -2250,7 +2247,7 @@ public class UnshackledCoop : BaseUnityPlugin
 				sLeaserIL.sprites[sLeaserIL.sprites.Length - (num + 1)].shader
 					= rCamIL.game.rainWorld.Shaders["GhostDistortion"];
 			}
-			if (selfIL.ropeSegments != null & selfIL.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Saint)
+			if (selfIL.ropeSegments != null && selfIL.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Saint)
 			{
 				// The rope mesh always sits at Length - 2. ApplyPalette and DrawSprites read it
 				// from that same slot.
@@ -2262,14 +2259,14 @@ public class UnshackledCoop : BaseUnityPlugin
 	//hook
 	private void PlayerGraphicsOnMSCUpdate(On.PlayerGraphics.orig_MSCUpdate orig, PlayerGraphics self)
 	{
-		orig.Invoke(self);
+		orig(self);
 		if (self.player.room != null && self.bodyPearl != null
-			& self.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Spear)
+			&& self.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Spear)
 		{
 			self.bodyPearl.Update();
 		}
-		if (self.player.room != null && (self.ropeSegments) != null
-			& self.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Saint)
+		if (self.player.room != null && self.ropeSegments != null
+			&& self.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Saint)
 		{
 			self.lastStretch = self.stretch;
 			self.stretch = self.RopeStretchFac;
@@ -2279,7 +2276,7 @@ public class UnshackledCoop : BaseUnityPlugin
 			// the total is zero, and the division then gives NaN or infinity.
 			for (int i = self.player.tongue.rope.TotalPositions - 1; i > 0; i--)
 			{
-				list.Add((self.player.tongue.rope.GetPosition(i)));
+				list.Add(self.player.tongue.rope.GetPosition(i));
 			}
 			list.Add(self.player.mainBodyChunk.pos);
 			float num = 0f;
@@ -2425,7 +2422,7 @@ public class UnshackledCoop : BaseUnityPlugin
 									// needs 5.
 									flag3 = (num2 - 1 <= num);
 								}
-								if ((flag2 || flag3 || self.unlocked))
+								if (flag2 || flag3 || self.unlocked)
 								{
 									return true;
 								}
@@ -2437,7 +2434,7 @@ public class UnshackledCoop : BaseUnityPlugin
 				}
 			}
 		}
-		return orig.Invoke(self);
+		return orig(self);
 	}
 
 	//hook
@@ -2501,7 +2498,7 @@ public class UnshackledCoop : BaseUnityPlugin
 			&& self != MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel
 			&& self != MoreSlugcatsEnums.SlugcatStatsName.Slugpup)
 		{
-			return orig.Invoke(self);
+			return orig(self);
 		}
 		return false;
 	}
@@ -2520,10 +2517,10 @@ public class UnshackledCoop : BaseUnityPlugin
 			}
 			if (i == MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel)
 			{
-				return (USCOptions.InvName.Value);
+				return USCOptions.InvName.Value;
 			}
 		}
-		return orig.Invoke(i);
+		return orig(i);
 	}
 
 	//hook
@@ -2531,14 +2528,14 @@ public class UnshackledCoop : BaseUnityPlugin
 	{
 		orig(self, slugcat, malnourished);
 		//if not expedition
-		if (!(ModManager.Expedition ?
-            RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			// Uses the shared enteredMS, so new stats built while the team is inside MS start with
 			// the reduced lung factor.
 			if (USCOptions.NonRivuletMSLung.Value
-				&& enteredMS > 0 ?
-				slugcat != MoreSlugcatsEnums.SlugcatStatsName.Rivulet : false)
+				&& enteredMS > 0
+				&& slugcat != MoreSlugcatsEnums.SlugcatStatsName.Rivulet)
 			{
 				if (slugcat == SlugcatStats.Name.Yellow)
 				{
@@ -2578,13 +2575,13 @@ public class UnshackledCoop : BaseUnityPlugin
 		{
 			return true;
 		}
-		return orig.Invoke(slugcatNum);
+		return orig(slugcatNum);
 	}
 
 	//hook
 	private void SSOracleMeetPurpleOnUpdate(On.SSOracleBehavior.SSOracleMeetPurple.orig_Update orig, SSOracleBehavior.SSOracleMeetPurple self)
 	{
-		orig.Invoke(self);
+		orig(self);
 		if (self.owner.action != MoreSlugcatsEnums.SSOracleBehaviorAction.MeetPurple_getout
 			&& self.owner.action != SSOracleBehavior.Action.ThrowOut_KillOnSight
 			&& self.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Spear)
@@ -2644,7 +2641,7 @@ public class UnshackledCoop : BaseUnityPlugin
 	private void RainWorldOnOnModsInit(
 		On.RainWorld.orig_OnModsInit orig, RainWorld self)
 	{
-		orig.Invoke(self);
+		orig(self);
 		try
 		{
 			// Registered on every call. The hooks below are added only once, guarded by IsInit.
@@ -2676,7 +2673,7 @@ public class UnshackledCoop : BaseUnityPlugin
 				+= this.PlayerGraphicsOnCtor;
 			On.SSOracleBehavior.SSOracleMeetPurple.Update
 				+= this.SSOracleMeetPurpleOnUpdate;
-			On.Player.Update += new On.Player.hook_Update(PlayerOnUpdate);
+			On.Player.Update += this.PlayerOnUpdate;
 			On.SlugcatStats.getSlugcatName
 				+= this.SlugcatStatsOnGetSlugcatName;
 			On.JollyCoop.JollyMenu.JollyPlayerSelector.Update
@@ -2697,9 +2694,9 @@ public class UnshackledCoop : BaseUnityPlugin
 				+= this.MSCRoomSpecificSI_SAINTINTRO_tutOnUpdate;
 			On.SlugcatStats.ctor
 				+= this.SlugcatStatsOnCtor;
-			On.Player.SaintTongueCheck += new On.Player.hook_SaintTongueCheck(PlayerOnSaintTongueCheck);
-			On.Player.SlugSlamConditions += new On.Player.hook_SlugSlamConditions(PlayerOnSlugSlamConditions);
-			On.Player.ClassMechanicsSaint += new On.Player.hook_ClassMechanicsSaint(PlayerOnClassMechanicsSaint);
+			On.Player.SaintTongueCheck += this.PlayerOnSaintTongueCheck;
+			On.Player.SlugSlamConditions += this.PlayerOnSlugSlamConditions;
+			On.Player.ClassMechanicsSaint += this.PlayerOnClassMechanicsSaint;
 			On.PlayerGraphics.Reset += this.PlayerGraphicsOnReset;
 			IL.PlayerGraphics.InitiateSprites += this.PlayerGraphicsILInitiateSprites;
 			On.PlayerGraphics.MSCUpdate += this.PlayerGraphicsOnMSCUpdate;
@@ -2732,13 +2729,13 @@ public class UnshackledCoop : BaseUnityPlugin
 
 	private void RainWorldGameOnShutDownProcess(On.RainWorldGame.orig_ShutDownProcess orig, RainWorldGame self)
 	{
-		orig.Invoke(self);
+		orig(self);
 		ClearMemory();
 	}
 
 	private void GameSessionOnctor(On.GameSession.orig_ctor orig, GameSession self, RainWorldGame game)
 	{
-		orig.Invoke(self, game);
+		orig(self, game);
 		// Options are copied into statics at session start because the static property hooks can't
 		// reach the instance options.
 		NonArtiScavKarma = USCOptions.NonArtiScavKarma.Value;
@@ -2784,10 +2781,10 @@ public class UnshackledCoop : BaseUnityPlugin
 	//hook
 	private void WaterNutOnUpdate(On.WaterNut.orig_Update orig, WaterNut self, bool eu)
 	{
-		orig.Invoke(self, eu);
+		orig(self, eu);
 		//if not expedition
-		if (!(ModManager.Expedition ?
-			RWCustom.Custom.rainWorld.ExpeditionMode : false))
+		if (!(ModManager.Expedition
+			&& RWCustom.Custom.rainWorld.ExpeditionMode))
 		{
 			if (USCOptions.SuperNight.Value)
 			{
