@@ -18,8 +18,8 @@ public class UnshackledCoop : BaseUnityPlugin
 {
 	private UnshackledCoopOptions USCOptions;
 	private bool IsInit;
-	private bool extraTriggered;
-	private bool extraTriggered2;
+	private bool partnersWarped;
+	private bool partnersPlaced;
 	private int enteredMS;
 	private int exitedMS;
 	private int enteredRM;
@@ -133,13 +133,13 @@ public class UnshackledCoop : BaseUnityPlugin
 		JollyPlayerSelector self)
 	{
 		orig(self);
-		SlugcatStats.Name array = JollyCoop.JollyCustom.SlugClassMenu(
+		SlugcatStats.Name playerClass = JollyCoop.JollyCustom.SlugClassMenu(
 			self.index, self.dialog.currentSlugcatPageName);
-		if (array == MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel
+		if (playerClass == MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel
 			&& !USCOptions.InvName.Value.Equals("Paincat"))
 		{
 			self.classButton.menuLabel.text = self.menu.Translate(
-				SlugcatStats.getSlugcatName(array));
+				SlugcatStats.getSlugcatName(playerClass));
 		}
 	}
 
@@ -264,14 +264,14 @@ public class UnshackledCoop : BaseUnityPlugin
 				}
 			}
 		}
-		// extraTriggered makes the warp of the other players run once per fade. It is cleared
+		// partnersWarped makes the warp of the other players run once per fade. It is cleared
 		// again by the bitterstart script when its wait ends.
-		if (self.fadeOut != null && self.fadeOut.IsDoneFading() && !extraTriggered
+		if (self.fadeOut != null && self.fadeOut.IsDoneFading() && !partnersWarped
 			&& self.afterFadeTime > 120f)
 		{
 			int offset = 0;
-			extraTriggered = true;
-			extraTriggered2 = false;
+			partnersWarped = true;
+			partnersPlaced = false;
 			foreach (AbstractCreature abstractPlayer in self.room.game.Players)
 			{
 				if (abstractPlayer.realizedCreature != null
@@ -295,10 +295,10 @@ public class UnshackledCoop : BaseUnityPlugin
 		MSCRoomSpecificScript.MS_bitterstart self, bool eu)
 	{
 		orig(self, eu);
-		if (!extraTriggered2)
+		if (!partnersPlaced)
 		{
 			int offset = 0;
-			extraTriggered2 = true;
+			partnersPlaced = true;
 			foreach (AbstractCreature abstractPlayer in self.room.game.Players)
 			{
 				// Repeats the spacing from the warp on arrival, for everyone except the first
@@ -313,7 +313,7 @@ public class UnshackledCoop : BaseUnityPlugin
 		}
 		if (self.waitCounter <= 0)
 		{
-			extraTriggered = false;
+			partnersWarped = false;
 		}
 	}
 
@@ -757,40 +757,40 @@ public class UnshackledCoop : BaseUnityPlugin
 							// at least 6 once the preview exceeds 4, and never drops below the
 							// player's clamped cap or the preview itself. Example: karma 4,
 							// potential 2, cap 5 shows 6 over 6.
-							int num0 = Mathf.Clamp((self.abstractCreature.world.game
+							int previewKarma = Mathf.Clamp((self.abstractCreature.world.game
 								.session as StoryGameSession).saveState.deathPersistentSaveData
 								.karma + scav.abstractCreature.karmicPotential, 0, 9);
-							int num = 5;
-							if (num0 > 4)
+							int shownCap = 5;
+							if (previewKarma > 4)
 							{
-								num = Mathf.Max(6, num0);
+								shownCap = Mathf.Max(6, previewKarma);
 							}
-							num = Mathf.Max(num, Mathf.Clamp(self.KarmaCap, 4, 9));
-							if (num0 > num)
+							shownCap = Mathf.Max(shownCap, Mathf.Clamp(self.KarmaCap, 4, 9));
+							if (previewKarma > shownCap)
 							{
-								num = num0;
+								shownCap = previewKarma;
 							}
 							self.room.game.cameras[0].hud.karmaMeter.ClearScavengerFlash();
 							self.room.game.cameras[0].hud.karmaMeter.displayKarma
-								= new RWCustom.IntVector2(num0, num);
+								= new RWCustom.IntVector2(previewKarma, shownCap);
 						}
 						else
 						{
-							int num0 = self.room.game.cameras[0].hud.karmaMeter.displayKarma.x;
-							int num1 = Mathf.Min(self.Karma, self.KarmaCap);
+							int shownKarma = self.room.game.cameras[0].hud.karmaMeter.displayKarma.x;
+							int karma = Mathf.Min(self.Karma, self.KarmaCap);
 							// Flashes when the displayed karma drops after the scavenger is let
 							// go.
-							if (num0 > num1)
+							if (shownKarma > karma)
 							{
 								self.room.game.cameras[0].hud.karmaMeter.DropScavengerFlash();
 							}
 							self.room.game.cameras[0].hud.karmaMeter.displayKarma
-								= new RWCustom.IntVector2(num1, Mathf.Clamp(self.KarmaCap, 4, 9));
+								= new RWCustom.IntVector2(karma, Mathf.Clamp(self.KarmaCap, 4, 9));
 						}
-						var num5 = HUD.KarmaMeter.KarmaSymbolSprite(true,
+						var karmaSymbol = HUD.KarmaMeter.KarmaSymbolSprite(true,
 							self.room.game.cameras[0].hud.karmaMeter.displayKarma);
 						self.room.game.cameras[0].hud.karmaMeter.karmaSprite.element
-							= Futile.atlasManager.GetElementWithName(num5);
+							= Futile.atlasManager.GetElementWithName(karmaSymbol);
 					}
 				}
 			}
@@ -1620,8 +1620,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	//il
 	private void PlayerILCtor(ILContext il)
 	{
-		ILCursor val = new ILCursor(il);
-		val.GotoNext(
+		ILCursor cursor = new ILCursor(il);
+		cursor.GotoNext(
 			Il => Il.MatchLdarg(0),
 			Il => Il.MatchCall<Creature>("get_abstractCreature"),
 			Il => Il.MatchLdfld<AbstractWorldEntity>("world"),
@@ -1635,11 +1635,11 @@ public class UnshackledCoop : BaseUnityPlugin
 		// Removes the matched ten instructions and the ten that follow them, so the original karma
 		// reset is dropped. The count must match the game's IL exactly; a shifted sequence removes
 		// the wrong instructions.
-		val.RemoveRange(20);
-		val.Emit(OpCodes.Ldarg_0);
+		cursor.RemoveRange(20);
+		cursor.Emit(OpCodes.Ldarg_0);
 		// Replacement: karma and karma cap are zeroed only when the story character is Artificer,
 		// instead of unconditionally.
-		val.EmitDelegate<Action<Player>>((Player selfIL) =>
+		cursor.EmitDelegate<Action<Player>>((Player selfIL) =>
 		{
 			if (selfIL.abstractCreature.world.game.StoryCharacter
 				== MoreSlugcatsEnums.SlugcatStatsName.Artificer)
@@ -2119,8 +2119,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	//il
 	private void PlayerGraphicsILInitiateSprites(ILContext il)
 	{
-		ILCursor val = new ILCursor(il);
-		val.GotoNext(
+		ILCursor cursor = new ILCursor(il);
+		cursor.GotoNext(
 			Il => Il.MatchLdarg(1),
 			Il => Il.MatchLdfld<RoomCamera.SpriteLeaser>("sprites"),
 			Il => Il.MatchLdcI4(0),
@@ -2128,10 +2128,10 @@ public class UnshackledCoop : BaseUnityPlugin
 		// Steps past the first matched instruction so the emitted delegate runs before the sprite
 		// array is filled. The delegate replaces sLeaser.sprites with a larger array, and the
 		// extra slots come after the base sprites.
-		val.Index += 1;
-		val.Emit(OpCodes.Ldarg_0);
-		val.Emit(OpCodes.Ldarg_1);
-		val.EmitDelegate<Action<PlayerGraphics, RoomCamera.SpriteLeaser>>((selfIL, sLeaserIL) =>
+		cursor.Index += 1;
+		cursor.Emit(OpCodes.Ldarg_0);
+		cursor.Emit(OpCodes.Ldarg_1);
+		cursor.EmitDelegate<Action<PlayerGraphics, RoomCamera.SpriteLeaser>>((selfIL, sLeaserIL) =>
 		{
 			// Extra sprite slots are reserved at the end of the array. With a rope and the
 			// ascension sprites present, num is numGodPips + 3 + 1, and the ascension check
@@ -2182,7 +2182,7 @@ public class UnshackledCoop : BaseUnityPlugin
 			}
 			sLeaserIL.sprites = new FSprite[13 + num];
 		});
-		val.GotoNext(
+		cursor.GotoNext(
 			Il => Il.MatchLdarg(0),
 			Il => Il.MatchLdarg(1),
 			Il => Il.MatchLdarg(2),
@@ -2190,10 +2190,10 @@ public class UnshackledCoop : BaseUnityPlugin
 			Il => Il.MatchCallvirt<GraphicsModule>("AddToContainer"));
 		// Runs before AddToContainer so the extra sprites already exist when they are placed into
 		// containers.
-		val.Emit(OpCodes.Ldarg_0);
-		val.Emit(OpCodes.Ldarg_1);
-		val.Emit(OpCodes.Ldarg_2);
-		val.EmitDelegate<Action<PlayerGraphics, RoomCamera.SpriteLeaser, RoomCamera>>(InitiateExtraSprites);
+		cursor.Emit(OpCodes.Ldarg_0);
+		cursor.Emit(OpCodes.Ldarg_1);
+		cursor.Emit(OpCodes.Ldarg_2);
+		cursor.EmitDelegate<Action<PlayerGraphics, RoomCamera.SpriteLeaser, RoomCamera>>(InitiateExtraSprites);
 	}
 		private void InitiateExtraSprites(PlayerGraphics selfIL, RoomCamera.SpriteLeaser sLeaserIL, RoomCamera rCamIL)
 		{
@@ -2270,36 +2270,36 @@ public class UnshackledCoop : BaseUnityPlugin
 		{
 			self.lastStretch = self.stretch;
 			self.stretch = self.RopeStretchFac;
-			List<Vector2> list = new List<Vector2>();
+			List<Vector2> ropePositions = new List<Vector2>();
 			// Rope positions are collected from the tongue tip back to the body, and each one is
 			// aligned by its fraction of the total length. If every point sits at the same place,
 			// the total is zero, and the division then gives NaN or infinity.
 			for (int i = self.player.tongue.rope.TotalPositions - 1; i > 0; i--)
 			{
-				list.Add(self.player.tongue.rope.GetPosition(i));
+				ropePositions.Add(self.player.tongue.rope.GetPosition(i));
 			}
-			list.Add(self.player.mainBodyChunk.pos);
-			float num = 0f;
-			for (int j = 1; j < list.Count; j++)
+			ropePositions.Add(self.player.mainBodyChunk.pos);
+			float ropeLength = 0f;
+			for (int j = 1; j < ropePositions.Count; j++)
 			{
-				num += Vector2.Distance(list[j - 1], list[j]);
+				ropeLength += Vector2.Distance(ropePositions[j - 1], ropePositions[j]);
 			}
-			float num2 = 0f;
-			for (int k = 0; k < list.Count; k++)
+			float lengthAlong = 0f;
+			for (int k = 0; k < ropePositions.Count; k++)
 			{
 				if (k > 0)
 				{
-					num2 += Vector2.Distance(list[k - 1], list[k]);
+					lengthAlong += Vector2.Distance(ropePositions[k - 1], ropePositions[k]);
 				}
-				self.AlignRope(num2 / num, list[k]);
+				self.AlignRope(lengthAlong / ropeLength, ropePositions[k]);
 			}
-			for (int num3 = 0; num3 < self.ropeSegments.Length; num3++)
+			for (int i = 0; i < self.ropeSegments.Length; i++)
 			{
-				self.ropeSegments[num3].Update();
+				self.ropeSegments[i].Update();
 			}
-			for (int num4 = 1; num4 < self.ropeSegments.Length; num4++)
+			for (int j = 1; j < self.ropeSegments.Length; j++)
 			{
-				self.ConnectRopeSegments(num4, num4 - 1);
+				self.ConnectRopeSegments(j, j - 1);
 			}
 			for (int c = 0; c < self.ropeSegments.Length; c++)
 			{
@@ -2375,14 +2375,14 @@ public class UnshackledCoop : BaseUnityPlugin
 	}
 
 	//hook
-	public delegate bool orig_MeetRequirements(RegionGate self);
-	public static bool RegionGate_MeetRequirement_get(orig_MeetRequirements orig, RegionGate self)
+	public delegate bool orig_MeetRequirement(RegionGate self);
+	public static bool RegionGate_MeetRequirement_get(orig_MeetRequirement orig, RegionGate self)
 	{
 		if (self.room.game.IsStorySession)
 		{
-			foreach (AbstractCreature abstractCreature in self.room.game.AlivePlayers)
+			foreach (AbstractCreature abstractPlayer in self.room.game.AlivePlayers)
 			{
-				Player player = abstractCreature.realizedCreature as Player;
+				Player player = abstractPlayer.realizedCreature as Player;
 				if (player != null && (player.SlugCatClass == MoreSlugcatsEnums.SlugcatStatsName.Artificer
 					|| (NonArtiScavKarma && self.room.game.StoryCharacter
 					== MoreSlugcatsEnums.SlugcatStatsName.Artificer)))
@@ -2394,13 +2394,13 @@ public class UnshackledCoop : BaseUnityPlugin
 							if (player.grasps[j] != null && player.grasps[j].grabbedChunk != null
 								&& player.grasps[j].grabbedChunk.owner is Scavenger)
 							{
-								int num = (self.room.game.session as StoryGameSession)
+								int karma = (self.room.game.session as StoryGameSession)
 									.saveState.deathPersistentSaveData.karma
 									+ (player.grasps[j].grabbedChunk.owner
 									as Scavenger).abstractCreature.karmicPotential;
 								// Mirrors the gate's robo-lock rule: the lock opens with the robo
 								// companion and the mark, except in the listed regions.
-								bool flag2 = (self.karmaRequirements[self.letThroughDir ? 0 : 1]
+								bool roboLockOpen = (self.karmaRequirements[self.letThroughDir ? 0 : 1]
 									== MoreSlugcatsEnums.GateRequirement.RoboLock
 									&& self.room.game.session is StoryGameSession
 									&& (self.room.game.session as StoryGameSession).saveState.hasRobo
@@ -2409,20 +2409,20 @@ public class UnshackledCoop : BaseUnityPlugin
 									&& self.room.world.region.name != "SL"
 									&& self.room.world.region.name != "MS"
 									&& self.room.world.region.name != "DM");
-								int num2 = -1;
-								bool flag3 = false;
+								int requirement = -1;
+								bool karmaEnough = false;
 								if (int.TryParse(self.karmaRequirements[self.letThroughDir ? 0 : 1]
 									.value, NumberStyles.Any, CultureInfo.InvariantCulture, out
-									num2))
+									requirement))
 								{
 									// The gate's karma requirement is a number written as text.
 									// The carried scavenger's karmic potential raises the karma
 									// compared against it, and one less than the requirement is
 									// enough. Example: karma 3 plus potential 1 opens a gate that
 									// needs 5.
-									flag3 = (num2 - 1 <= num);
+									karmaEnough = (requirement - 1 <= karma);
 								}
-								if (flag2 || flag3 || self.unlocked)
+								if (roboLockOpen || karmaEnough || self.unlocked)
 								{
 									return true;
 								}
@@ -2465,18 +2465,18 @@ public class UnshackledCoop : BaseUnityPlugin
 		{
 			if (abstractPhysicalObject.Room.shelter || abstractPhysicalObject.Room.isAncientShelter || abstractPhysicalObject.Room.gate)
 			{
-				foreach (AbstractCreature player in world.game.Players)
+				foreach (AbstractCreature abstractPlayer in world.game.Players)
 				{
-					if (player.realizedCreature != null)
+					if (abstractPlayer.realizedCreature != null)
 					{
-						if ((player.realizedCreature as Player).SlugCatClass
+						if ((abstractPlayer.realizedCreature as Player).SlugCatClass
 							== MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel || USCOptions.SuperNight.Value
-							&& (player.realizedCreature as Player).SlugCatClass == SlugcatStats.Name.Night)
+							&& (abstractPlayer.realizedCreature as Player).SlugCatClass == SlugcatStats.Name.Night)
 						{
 							// Only players who have spent fewer than 40 updates in the room
 							// trigger zero mode, so the bomb doesn't go off in a shelter or gate
 							// while they have just arrived.
-							if (player.timeSpentHere < 40)
+							if (abstractPlayer.timeSpentHere < 40)
 							{
 								self.zeroMode = true;
 								break;
@@ -2503,24 +2503,24 @@ public class UnshackledCoop : BaseUnityPlugin
 		return false;
 	}
 
-	private string SlugcatStatsOnGetSlugcatName(On.SlugcatStats.orig_getSlugcatName orig, SlugcatStats.Name i)
+	private string SlugcatStatsOnGetSlugcatName(On.SlugcatStats.orig_getSlugcatName orig, SlugcatStats.Name slugcat)
 	{
-		if (i != null)
+		if (slugcat != null)
 		{
-			if (i == SlugcatStats.Name.Night)
+			if (slugcat == SlugcatStats.Name.Night)
 			{
 				return "Nightcat";
 			}
-			if (i == MoreSlugcatsEnums.SlugcatStatsName.Slugpup)
+			if (slugcat == MoreSlugcatsEnums.SlugcatStatsName.Slugpup)
 			{
 				return "Pup";
 			}
-			if (i == MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel)
+			if (slugcat == MoreSlugcatsEnums.SlugcatStatsName.Sofanthiel)
 			{
 				return USCOptions.InvName.Value;
 			}
 		}
-		return orig(i);
+		return orig(slugcat);
 	}
 
 	//hook
@@ -2569,13 +2569,13 @@ public class UnshackledCoop : BaseUnityPlugin
 		}
 	}
 
-	private bool SlugcatStatsOnSlugcatCanMaul(On.SlugcatStats.orig_SlugcatCanMaul orig, SlugcatStats.Name slugcatNum)
+	private bool SlugcatStatsOnSlugcatCanMaul(On.SlugcatStats.orig_SlugcatCanMaul orig, SlugcatStats.Name slugcat)
 	{
-		if (USCOptions.SuperNight.Value && slugcatNum == SlugcatStats.Name.Night)
+		if (USCOptions.SuperNight.Value && slugcat == SlugcatStats.Name.Night)
 		{
 			return true;
 		}
-		return orig(slugcatNum);
+		return orig(slugcat);
 	}
 
 	//hook
@@ -2586,21 +2586,21 @@ public class UnshackledCoop : BaseUnityPlugin
 			&& self.owner.action != SSOracleBehavior.Action.ThrowOut_KillOnSight
 			&& self.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Spear)
 		{
-			bool flag = false;
+			bool pearlFound = false;
 			foreach (UpdatableAndDeletable updatableAndDeletable in self.oracle.room.updateList)
 			{
 				if (updatableAndDeletable is MoreSlugcats.SpearMasterPearl)
 				{
-					flag = true;
+					pearlFound = true;
 					break;
 				}
 			}
 			if (self.player.objectInStomach != null && self.player.objectInStomach.type
 				== MoreSlugcatsEnums.AbstractObjectType.Spearmasterpearl)
 			{
-				flag = true;
+				pearlFound = true;
 			}
-			if (!flag)
+			if (!pearlFound)
 			{
 				if (self.player.objectInStomach != null
 					&& self.player.objectInStomach.type
@@ -2717,7 +2717,7 @@ public class UnshackledCoop : BaseUnityPlugin
 			IL.Player.ClassMechanicsArtificer
 				+= this.PlayerILClassMechanicsArtificer;
 			On.RainWorldGame.ShutDownProcess += this.RainWorldGameOnShutDownProcess;
-			On.GameSession.ctor += this.GameSessionOnctor;
+			On.GameSession.ctor += this.GameSessionOnCtor;
 			IsInit = true;
 		}
 		catch (Exception exception)
@@ -2733,7 +2733,7 @@ public class UnshackledCoop : BaseUnityPlugin
 		ClearMemory();
 	}
 
-	private void GameSessionOnctor(On.GameSession.orig_ctor orig, GameSession self, RainWorldGame game)
+	private void GameSessionOnCtor(On.GameSession.orig_ctor orig, GameSession self, RainWorldGame game)
 	{
 		orig(self, game);
 		// Options are copied into statics at session start because the static property hooks can't
@@ -2747,8 +2747,8 @@ public class UnshackledCoop : BaseUnityPlugin
 
 	private void ClearMemory()
 	{
-		extraTriggered = false;
-		extraTriggered2 = false;
+		partnersWarped = false;
+		partnersPlaced = false;
 		enteredMS = 0;
 		exitedMS = 0;
 		enteredRM = 0;
@@ -2762,8 +2762,8 @@ public class UnshackledCoop : BaseUnityPlugin
 	//il
 	private void VoidSeaSceneILSaintEndUpdate(ILContext il)
 	{
-		ILCursor val = new ILCursor(il);
-		val.GotoNext(
+		ILCursor cursor = new ILCursor(il);
+		cursor.GotoNext(
 			Il => Il.MatchLdloc(1),
 			Il => Il.MatchCallvirt<PhysicalObject>("get_graphicsModule"),
 			Il => Il.MatchIsinst<PlayerGraphics>(),
@@ -2775,7 +2775,7 @@ public class UnshackledCoop : BaseUnityPlugin
 		// Drops thirteen instructions starting at the matched tentacle access, so this part of the
 		// Saint ending no longer reads the tentacles through PlayerGraphics. The count is tied to
 		// the exact IL layout of the game method.
-		val.RemoveRange(13);
+		cursor.RemoveRange(13);
 	}
 
 	//hook
