@@ -1722,58 +1722,58 @@ public class UnshackledCoop : BaseUnityPlugin
 		}
 		if (self.ropeSegments != null && self.player.SlugCatClass != MoreSlugcatsEnums.SlugcatStatsName.Saint)
 		{
-			float num3 = 0.95f;
-			float num4 = 1f;
-			float num5 = 1f;
-			float num6 = 0.75f;
-			float num7 = 0.9f;
+			float hueStart = 0.95f;
+			float hueEnd = 1f;
+			float saturation = 1f;
+			float lightStart = 0.75f;
+			float lightEnd = 0.9f;
 			if (PlayerGraphics.CustomColorsEnabled() || self.useJollyColor)
 			{
-				Vector3 vector3 = Vector3.one;
+				Vector3 hsl = Vector3.one;
 				if (self.useJollyColor)
 				{
 					Color color = PlayerGraphics.JollyColor(self.player.playerState.playerNumber, 2);
-					vector3 = RWCustom.Custom.RGB2HSL(color);
+					hsl = RWCustom.Custom.RGB2HSL(color);
 				}
 				else
 				{
-					vector3 = RWCustom.Custom.RGB2HSL(PlayerGraphics.CustomColorSafety(2));
+					hsl = RWCustom.Custom.RGB2HSL(PlayerGraphics.CustomColorSafety(2));
 				}
 				// Hue and lightness are spread into a small range around the chosen colour. Near
 				// the top end the range is taken downward instead, so it stays at or below the
 				// original value. Example: lightness 0.9 gives 0.75 to 0.9.
-				if (vector3.x > 0.95)
+				if (hsl.x > 0.95)
 				{
-					num4 = vector3.x;
-					num3 = vector3.x - 0.05f;
+					hueEnd = hsl.x;
+					hueStart = hsl.x - 0.05f;
 				}
 				else
 				{
-					num3 = vector3.x;
-					num4 = vector3.x + 0.05f;
+					hueStart = hsl.x;
+					hueEnd = hsl.x + 0.05f;
 				}
-				num5 = vector3.y;
-				if (vector3.z > 0.85)
+				saturation = hsl.y;
+				if (hsl.z > 0.85)
 				{
-					num7 = vector3.z;
-					num6 = vector3.z - 0.15f;
+					lightEnd = hsl.z;
+					lightStart = hsl.z - 0.15f;
 				}
 				else
 				{
-					num6 = vector3.z;
-					num7 = vector3.z + 0.15f;
+					lightStart = hsl.z;
+					lightEnd = hsl.z + 0.15f;
 				}
 			}
 			// The vertex colours shade the rope across its length. The sine curve peaks in the
-			// middle, so the colour rises from num3 to num4 and falls back.
+			// middle, so the colour rises from hueStart to hueEnd and falls back.
 			for (int j = 0; j < (sLeaser.sprites[sLeaser.sprites.Length - 2]
 				as TriangleMesh).verticeColors.Length; j++)
 			{
-				var floatNum = Mathf.Clamp(Mathf.Sin((float)j / ((sLeaser.sprites[sLeaser.sprites.Length - 2]
+				var curve = Mathf.Clamp(Mathf.Sin((float)j / ((sLeaser.sprites[sLeaser.sprites.Length - 2]
 					as TriangleMesh).verticeColors.Length - 1) * Mathf.PI), 0f, 1f);
 				(sLeaser.sprites[sLeaser.sprites.Length - 2] as TriangleMesh).verticeColors[j] = Color.Lerp(
-					palette.fogColor, RWCustom.Custom.HSL2RGB(Mathf.Lerp(num3, num4,
-					floatNum), num5, Mathf.Lerp(num6, num7, Mathf.Pow(floatNum,
+					palette.fogColor, RWCustom.Custom.HSL2RGB(Mathf.Lerp(hueStart, hueEnd,
+					curve), saturation, Mathf.Lerp(lightStart, lightEnd, Mathf.Pow(curve,
 					0.15f))), 0.7f);
 			}
 		}
@@ -1864,12 +1864,12 @@ public class UnshackledCoop : BaseUnityPlugin
 						= sLeaser.sprites[3].x + self.player.burstX;
 					sLeaser.sprites[sLeaser.sprites.Length - num3].y
 						= sLeaser.sprites[3].y + self.player.burstY + 60f;
-					float num4 = Mathf.Lerp(self.player.lastKillFac,
+					float killFac = Mathf.Lerp(self.player.lastKillFac,
 						self.player.killFac, timeStacker);
 					sLeaser.sprites[sLeaser.sprites.Length - num3].scale
-						= Mathf.Lerp(50f, 2f, Mathf.Pow(num4, 0.5f));
+						= Mathf.Lerp(50f, 2f, Mathf.Pow(killFac, 0.5f));
 					sLeaser.sprites[sLeaser.sprites.Length - num3].alpha
-						= Mathf.Pow(num4, 3f);
+						= Mathf.Pow(killFac, 3f);
 				}
 				else
 				{
@@ -1901,7 +1901,7 @@ public class UnshackledCoop : BaseUnityPlugin
 					- num3 + 1].x = self.rubberMarkX;
 				sLeaser.sprites[sLeaser.sprites.Length
 					- num3 + 1].y = self.rubberMarkY + 60f;
-				float num5;
+				float emblemAlpha;
 				if (self.player.monkAscension)
 				{
 					sLeaser.sprites[9].color
@@ -1911,46 +1911,46 @@ public class UnshackledCoop : BaseUnityPlugin
 					sLeaser.sprites[11].alpha = 0f;
 					sLeaser.sprites[sLeaser.sprites.Length
 						- num3 + 1].color = sLeaser.sprites[9].color;
-					num5 = 1f;
+					emblemAlpha = 1f;
 				}
 				else
 				{
-					num5 = 0f;
+					emblemAlpha = 0f;
 				}
-				float num6;
+				float pipsAlpha;
 				if (self.player.godTimer < self.player.maxGodTime || self.player.monkAscension)
 				{
 					if (!self.player.hideGodPips)
 					{
-						num6 = 1f;
-						float num7 = 15f;
+						pipsAlpha = 1f;
+						float targetRadius = 15f;
 						if (!self.player.monkAscension)
 						{
-							num7 = 6f;
+							targetRadius = 6f;
 						}
-						self.rubberRadius += (num7 - self.rubberRadius) * 0.045f;
+						self.rubberRadius += (targetRadius - self.rubberRadius) * 0.045f;
 						if (self.rubberRadius < 5f)
 						{
-							self.rubberRadius = num7;
+							self.rubberRadius = targetRadius;
 						}
 						// Each pip covers an equal share of maxGodTime. The pip whose range
 						// contains godTimer is scaled by how far godTimer has filled that share.
-						float num8 = self.player.maxGodTime / self.numGodPips;
+						float pipShare = self.player.maxGodTime / self.numGodPips;
 						for (int i = 0; i < self.numGodPips; i++)
 						{
-							float num9 = num8 * i;
-							float num10 = num8 * (i + 1);
-							if (self.player.godTimer <= num9)
+							float pipStart = pipShare * i;
+							float pipEnd = pipShare * (i + 1);
+							if (self.player.godTimer <= pipStart)
 							{
 								sLeaser.sprites[sLeaser.sprites.Length - num3 + i + 2].scale = 0f;
 							}
-							else if (self.player.godTimer >= num10)
+							else if (self.player.godTimer >= pipEnd)
 							{
 								sLeaser.sprites[sLeaser.sprites.Length - num3 + i + 2].scale = 1f;
 							}
 							else
 							{
-								sLeaser.sprites[sLeaser.sprites.Length - num3 + i + 2].scale = (self.player.godTimer - num9) / num8;
+								sLeaser.sprites[sLeaser.sprites.Length - num3 + i + 2].scale = (self.player.godTimer - pipStart) / pipShare;
 							}
 							if (self.player.karmaCharging > 0 && self.player.monkAscension)
 							{
@@ -1966,17 +1966,17 @@ public class UnshackledCoop : BaseUnityPlugin
 					}
 					else
 					{
-						num6 = 0f;
+						pipsAlpha = 0f;
 					}
 				}
 				else
 				{
-					num6 = 0f;
+					pipsAlpha = 0f;
 				}
 				sLeaser.sprites[sLeaser.sprites.Length - num3 + 1].x = self.rubberMarkX + self.rubberMouseX;
 				sLeaser.sprites[sLeaser.sprites.Length - num3 + 1].y = self.rubberMarkY + 60f + self.rubberMouseY;
-				self.rubberAlphaEmblem += (num5 - self.rubberAlphaEmblem) * 0.05f;
-				self.rubberAlphaPips += (num6 - self.rubberAlphaPips) * 0.05f;
+				self.rubberAlphaEmblem += (emblemAlpha - self.rubberAlphaEmblem) * 0.05f;
+				self.rubberAlphaPips += (pipsAlpha - self.rubberAlphaPips) * 0.05f;
 				sLeaser.sprites[sLeaser.sprites.Length - num3 + 1].alpha = self.rubberAlphaEmblem;
 				sLeaser.sprites[10].alpha *= 1f - self.rubberAlphaPips;
 				sLeaser.sprites[11].alpha *= 1f - self.rubberAlphaPips;
